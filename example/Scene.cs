@@ -79,8 +79,8 @@ public static class Scene
 
         GameObject unlock = Image("UnlockPanel", null, "UI/Panel");
         Text("UnlockItemsNeeded3DText", unlock, "");
-        Image("UnlockItemBtn", unlock, "UI/UnlockItemBtn");
-        Image("FullUnlockBtn", unlock, "UI/FullUnlockBtn");
+        Button<LockedItemsManager>("UnlockItemBtn", unlock, 0);
+        Button<LockedItemsManager>("FullUnlockBtn", unlock, 1);
         Overlay(Button<Objects>("UnlockPanelCancelBtn", unlock, 3), "UnlockPanelCancelBtnClick");
 
         GameObject help = Image("HelpPanel", null, "UI/Panel");

@@ -212,6 +212,45 @@ namespace UnityEngine
         }
     }
 
+    // The saved game: PlayerPrefs.txt in persistentDataPath, a "key=value" line each.
+    public static class PlayerPrefs
+    {
+        static Dictionary<string, int> values;
+
+        static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"); } }
+
+        static Dictionary<string, int> Values()
+        {
+            if (values == null)
+            {
+                values = new Dictionary<string, int>();
+                if (File.Exists(FilePath))
+                    foreach (string line in File.ReadAllLines(FilePath))
+                        values[line.Split('=')[0]] = int.Parse(line.Split('=')[1]);
+            }
+            return values;
+        }
+
+        public static int GetInt(string key, int defaultValue)
+        {
+            int value;
+            return Values().TryGetValue(key, out value) ? value : defaultValue;
+        }
+
+        public static void SetInt(string key, int value)
+        {
+            Values()[key] = value;
+        }
+
+        public static void Save()
+        {
+            List<string> lines = new List<string>();
+            foreach (KeyValuePair<string, int> pair in Values())
+                lines.Add(pair.Key + "=" + pair.Value);
+            File.WriteAllLines(FilePath, lines);
+        }
+    }
+
     public static class Debug
     {
         public static void Log(object message)
