@@ -26,18 +26,28 @@ public static class Program
     {
         Application.persistentDataPath = Path.GetFullPath(dataFolder);
         Directory.CreateDirectory(Application.persistentDataPath);
+        bool quit = false;
+        Application.quitting += () => quit = true;
         Scene.Build();
         RunFrames();
         string line;
-        while ((line = commands.ReadLine()) != null)
+        while (!quit && (line = commands.ReadLine()) != null)
         {
             Console.WriteLine("> " + line);
             string[] words = line.Trim().Split(' ');
+            KeyCode key;
             if (words.Length == 2 && words[0] == "click")
                 Click(words[1]);
+            else if (words.Length == 2 && words[0] == "key" && Enum.TryParse(words[1], out key))
+            {
+                Input.keyDown = key;
+                RunFrames();
+            }
             else if (words[0] != "")
-                Console.WriteLine("commands: click NAME");
+                Console.WriteLine("commands: click NAME, key NAME");
         }
+        if (quit)
+            Console.WriteLine("the game has quit");
     }
 
     // A touch reaches only an active object that is not on the Ignore Raycast layer.
@@ -82,6 +92,7 @@ public static class Program
             if (behaviour.gameObject.activeInHierarchy && started.Contains(behaviour))
                 Send(behaviour, "Update");
         Coroutine.ResumeDue();
+        Input.keyDown = KeyCode.None;
     }
 
     static void Send(MonoBehaviour behaviour, string message)

@@ -240,6 +240,10 @@ public class Objects : MonoBehaviour {
 			StartCoroutine(BlinkCoin());
 			CoinNeedsBlink = false;
 		}
+		
+		// The phone's back key asks whether to quit.
+		if (Input.GetKeyDown(KeyCode.Escape))
+			SetQuitPanelVisibility(true);
 	}
 	
 	public static void FullyUnlockInteractive()

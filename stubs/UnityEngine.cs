@@ -251,6 +251,23 @@ namespace UnityEngine
         }
     }
 
+    public enum KeyCode
+    {
+        None = 0,
+        Escape = 27,
+    }
+
+    public static class Input
+    {
+        // The key that went down in this frame; the host sets it for one frame.
+        public static KeyCode keyDown;
+
+        public static bool GetKeyDown(KeyCode key)
+        {
+            return key != KeyCode.None && key == keyDown;
+        }
+    }
+
     public static class Debug
     {
         public static void Log(object message)

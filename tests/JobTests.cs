@@ -208,4 +208,14 @@ public class JobTests
         Assert.Contains("MenuBackgroundRightElement cannot be touched now", Game.After(output, "click MenuBackgroundRightElement"));
         Assert.DoesNotContain("s] ", Game.After(output, "click MenuBackgroundPageLeftBtn"));
     }
+
+    [Fact]
+    public void BackKeyOpensTheQuitPanelWhoseButtonsCancelOrQuit()
+    {
+        string output = Game.Play("key Escape", "click CategoryRobeBtn", "click QuitCancelBtn", "key Escape", "click QuitOKBtn", "click HelpBtn");
+        Assert.Contains("QuitPanel: shown", Game.After(output, "key Escape"));
+        Assert.DoesNotContain("s] ", Game.After(output, "click CategoryRobeBtn"));
+        Assert.Contains("QuitPanel: hidden", Game.After(output, "click QuitCancelBtn"));
+        Assert.EndsWith("> click QuitOKBtn\nObjects OnMouseDown - Action type 999\nthe game has quit\n", output);
+    }
 }
