@@ -28,7 +28,7 @@ public class LockedItemsManager : MonoBehaviour
         }
     }
 
-    public static List<LockedItem> Items = new List<LockedItem>
+    static readonly List<LockedItem> Items = new List<LockedItem>
     {
         new LockedItem("Item", "Hair", 40, 3, false),
         new LockedItem("Item", "Eyes", 30, 2, false),

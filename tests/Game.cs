@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.Loader;
 using Xunit;
@@ -55,6 +56,12 @@ static class Game
         }
         Assert.DoesNotContain("exception", output.ToString());
         return output.ToString();
+    }
+
+    // Opens an item category, turns its pages forward, then types the rest.
+    public static string[] Pages(string category, int pages, params string[] then)
+    {
+        return new[] { "click Category" + category + "Btn" }.Concat(Enumerable.Repeat("click MenuItemsPageRightBtn", pages)).Concat(then).ToArray();
     }
 
     // What the game printed after the last time this command was typed, up to the next command.

@@ -40,26 +40,20 @@ public class JobTests
         Assert.DoesNotContain("Icons/HeadDecor", click);
     }
 
-    // Opens the category, turns the pages forward, then types the rest.
-    static string[] Pages(string category, int pages, params string[] then)
-    {
-        return new[] { "click Category" + category + "Btn" }.Concat(Enumerable.Repeat("click MenuItemsPageRightBtn", pages)).Concat(then).ToArray();
-    }
-
     [Fact]
     public void PagesShowIconsArrowsAndTheLastPagesLocked()
     {
         // Robe has 10 pages, the last 3 locked: the 7th page (6) is open, the 8th (7) locked.
-        string open = Game.After(Game.Play(Pages("Robe", 6)), "click MenuItemsPageRightBtn");
+        string open = Game.After(Game.Play(Game.Pages("Robe", 6)), "click MenuItemsPageRightBtn");
         Assert.Contains("MenuItemsLeftElement: shown, sprite Icons/Robe/19\n", open);
         Assert.DoesNotContain("Lock: shown", open);
-        string locked = Game.After(Game.Play(Pages("Robe", 7)), "click MenuItemsPageRightBtn");
+        string locked = Game.After(Game.Play(Game.Pages("Robe", 7)), "click MenuItemsPageRightBtn");
         foreach (string slot in new[] { "Left", "Top", "Right" })
             Assert.Contains("MenuItems" + slot + "ElementLock: shown", locked);
-        string last = Game.After(Game.Play(Pages("Robe", 9)), "click MenuItemsPageRightBtn");
+        string last = Game.After(Game.Play(Game.Pages("Robe", 9)), "click MenuItemsPageRightBtn");
         Assert.Contains("MenuItemsRightElement: shown, sprite Icons/Robe/30", last);
         Assert.Contains("MenuItemsPageRightBtn: hidden", last);
-        string back = Game.After(Game.Play(Pages("Robe", 9, "click MenuItemsPageLeftBtn")), "click MenuItemsPageLeftBtn");
+        string back = Game.After(Game.Play(Game.Pages("Robe", 9, "click MenuItemsPageLeftBtn")), "click MenuItemsPageLeftBtn");
         Assert.Contains("MenuItemsLeftElement: shown, sprite Icons/Robe/25", back);
         Assert.Contains("MenuItemsPageRightBtn: shown", back);
     }
@@ -67,9 +61,9 @@ public class JobTests
     [Fact]
     public void DressWearsTheItemAndALockedPageOffersTheUnlock()
     {
-        string wear = Game.After(Game.Play(Pages("Robe", 1, "click MenuItemsTopElement")), "click MenuItemsTopElement");
+        string wear = Game.After(Game.Play(Game.Pages("Robe", 1, "click MenuItemsTopElement")), "click MenuItemsTopElement");
         Assert.Contains("CharacterRobe: shown, sprite Character/Robe/5", wear);
-        string locked = Game.After(Game.Play(Pages("Robe", 7, "click MenuItemsLeftElement")), "click MenuItemsLeftElement");
+        string locked = Game.After(Game.Play(Game.Pages("Robe", 7, "click MenuItemsLeftElement")), "click MenuItemsLeftElement");
         Assert.Contains("UnlockItemsNeeded3DText: shown, text \"Unlock All Dresses: 50 coins\"", locked);
         Assert.DoesNotContain("CharacterRobe", locked);
     }
@@ -78,8 +72,8 @@ public class JobTests
     public void RemovePageIsNeverLockedAndClearsTheWornItem()
     {
         // Gloves: 9 items, so 3 pages, the last of them locked, and the remove page.
-        Assert.Contains("MenuItemsLeftElementLock: shown", Game.After(Game.Play(Pages("Gloves", 2)), "click MenuItemsPageRightBtn"));
-        string output = Game.Play(Pages("Gloves", 0, "click MenuItemsLeftElement").Concat(Pages("Gloves", 3, "click RemoveItemBtn")).ToArray());
+        Assert.Contains("MenuItemsLeftElementLock: shown", Game.After(Game.Play(Game.Pages("Gloves", 2)), "click MenuItemsPageRightBtn"));
+        string output = Game.Play(Game.Pages("Gloves", 0, "click MenuItemsLeftElement").Concat(Game.Pages("Gloves", 3, "click RemoveItemBtn")).ToArray());
         Assert.Contains("CharacterGloves: shown, sprite Character/Gloves/1", Game.After(output, "click MenuItemsLeftElement"));
         string removePage = Game.After(output, "click MenuItemsPageRightBtn");
         Assert.Contains("RemoveItemBtn: shown", removePage);

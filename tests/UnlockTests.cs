@@ -12,11 +12,10 @@ public class UnlockTests
         return data;
     }
 
-    // Robe's 8th page, the first locked one, and a click on it opens the unlock panel.
+    // Robe's 8th page is the first locked one: a click on it opens the unlock panel.
     static string[] LockedRobePage(params string[] then)
     {
-        return new[] { "click CategoryRobeBtn" }.Concat(Enumerable.Repeat("click MenuItemsPageRightBtn", 7))
-            .Append("click MenuItemsLeftElement").Concat(then).ToArray();
+        return Game.Pages("Robe", 7, new[] { "click MenuItemsLeftElement" }.Concat(then).ToArray());
     }
 
     [Fact]
