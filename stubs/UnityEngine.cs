@@ -144,11 +144,7 @@ namespace UnityEngine
         }
     }
 
-    public class YieldInstruction
-    {
-    }
-
-    public class WaitForSeconds : YieldInstruction
+    public class WaitForSeconds
     {
         internal readonly float seconds;
 
@@ -160,7 +156,7 @@ namespace UnityEngine
 
     // A coroutine runs at once up to its first yield, then goes on once its wait is over, after the
     // frame's Updates.
-    public class Coroutine : YieldInstruction
+    public class Coroutine
     {
         public static readonly List<Coroutine> Running = new List<Coroutine>();
 
