@@ -171,6 +171,7 @@ public class Objects : MonoBehaviour {
 			
 			Screen.sleepTimeout = (int)SleepTimeout.NeverSleep; // keeps the screen from dimming
 			SceneLoaded = true;
+			GUIShown = false; // a loaded scene gets its ad state applied again
 		}
 	}
 	
@@ -220,8 +221,8 @@ public class Objects : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
 	{
-		// GUIShown is static, so this runs once across all instances and stays done across scene
-		// loads.
+		// GUIShown is static, so this runs once across all instances, and again after each scene
+		// load.
 		if (!GUIShown)
 		{
 			AfterSceneLoaded();

@@ -18,11 +18,6 @@ public class SoundEffects : MonoBehaviour {
 
 	void Start () {
 		
-		DontDestroyOnLoad(PerpetualObject);
-		
-		DontDestroyOnLoad(BackgroundMelodyIntro);
-		DontDestroyOnLoad(BackgroundMelodyLoop);
-		
 		// Only the first run finds the objects and starts the music. Later scenes keep the
 		// surviving objects and leave the music playing.
 		if (BackgroundMelodyIntro == null)
@@ -36,6 +31,11 @@ public class SoundEffects : MonoBehaviour {
 
 			BackgroundMelodyIntro = GameObject.Find("BackgroundMelodyIntro");
 			BackgroundMelodyLoop = GameObject.Find("BackgroundMelodyLoop");
+			
+			DontDestroyOnLoad(PerpetualObject);
+			
+			DontDestroyOnLoad(BackgroundMelodyIntro);
+			DontDestroyOnLoad(BackgroundMelodyLoop);
 			
 			StartMusic();
 		}

@@ -13,9 +13,12 @@ namespace UnityEngine
     {
         public string name;
 
-        // The scene is never unloaded here, so nothing needs keeping across loads.
+        // The scene is never unloaded here, so nothing needs keeping across loads; a missing
+        // target is refused, as by the engine.
         public static void DontDestroyOnLoad(Object target)
         {
+            if (target == null)
+                throw new ArgumentNullException("target");
         }
     }
 
