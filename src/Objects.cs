@@ -169,7 +169,7 @@ public class Objects : MonoBehaviour {
 			
 			AdMobObject = GameObject.Find("AdMob");
 			
-			Screen.sleepTimeout = (int)SleepTimeout.NeverSleep; // keeps the screen from dimming
+			Screen.sleepTimeout = SleepTimeout.NeverSleep; // keeps the screen from dimming
 			SceneLoaded = true;
 			GUIShown = false; // a loaded scene gets its ad state applied again
 		}
@@ -177,7 +177,7 @@ public class Objects : MonoBehaviour {
 	
 	void Awake() 
 	{
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep; // keeps the screen from dimming
+		Screen.sleepTimeout = SleepTimeout.NeverSleep; // keeps the screen from dimming
 	}
 	
 	// hides the AdMobObject (bottom banner)
