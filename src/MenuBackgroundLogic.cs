@@ -79,15 +79,14 @@ public class MenuBackgroundLogic : MonoBehaviour
         
         // Page is "last-N" locked
         
-        int T = PagesCount;
-        // N counts locked pages from the end. For example, T = 2 and N = 1 locks page 1 only. An N
+        // N counts locked pages from the end. For example, 2 pages and N = 1 lock page 1 only. An N
         // of 0 still counts as 1, so a locked category always has at least its last page locked.
         int N = LockedItemsManager.GetItem("Background", CurrentCategory).LockedItemsCount;
         if (N == 0)
         {
             N = 1;    
         }        
-        if (CurrentPageId >= T - N)
+        if (CurrentPageId >= PagesCount - N)
         {
             return true;    
         }
