@@ -2,7 +2,7 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-// Jobs 16 and 17: unlocking for coins from a saved game, and the full unlock from the app store.
+// Unlocking for coins from a saved game, and the full unlock from the app store.
 public class UnlockTests
 {
     static string SavedGame(int coins)

@@ -2,8 +2,8 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-// One test a job of shared/JOBS.md, typed into the example's scene, with the rules the jobs rest on.
-public class JobTests
+// One test for each thing a player does, typed into the example's scene, with the rules those rest on.
+public class PlayerActionTests
 {
     [Fact]
     public void StartShowsHairPageOneAndTheBannerWithEverythingElseHidden()
